@@ -1,0 +1,21 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Holds only serialized data for the asset; no behaviour is defined here.
+/// </summary>
+public class Readme : ScriptableObject
+{
+	public Texture2D icon;
+	public string title;
+	public string titlesub;
+	public Section[] sections;
+	public bool loadedLayout;
+	public float iconMaxWidth = 128f;
+
+	[Serializable]
+	public class Section
+	{
+		public string heading, text, linkText, url;
+	}
+}
