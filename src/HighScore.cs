@@ -9,9 +9,8 @@ public class HighScore : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // The stored best is reset to 100000 on every Start, so the fastest time never survives a
-        // reload of this scene.
-        PlayerPrefs.SetInt("HighScore", 100000);
+        // 100000 is only the best to start from when none is stored yet.
+        PlayerPrefs.SetInt("HighScore", PlayerPrefs.GetInt("HighScore", 100000));
         SetScore();
         textHighScore.text = PlayerPrefs.GetInt("HighScore", 0).ToString();
     }

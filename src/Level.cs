@@ -40,8 +40,7 @@ public class Level : MonoBehaviour
         }
         timer += Time.deltaTime;
 
-        // After three deaths respawning stops and the player stays dead; deathCount is read but
-        // never raised here.
+        // After three deaths respawning stops and the player stays dead.
         if (player.HP <= 0 && player.deathCount < 3)
         {
             if (!player.dead)
@@ -89,6 +88,7 @@ public class Level : MonoBehaviour
     public void KillPlayer()
     {
         player.dead = true;
+        player.deathCount++;
         player.deathFX.Play();
         player.GetComponent<MeshRenderer>().enabled = false;
         player.GetComponent<NavMeshAgent>().enabled = false;

@@ -149,12 +149,10 @@ public class Player : MonoBehaviour
         AI target = null;
         if(Level.instance.ennemies.Count > 0)
         {
-            // Starts from the first entry even if it is dead, so a dead enemy is returned when it
-            // is nearest or no living one is closer.
-            target = Level.instance.ennemies[0].GetComponent<AI>();
+            // Only living enemies count; null when none lives.
             foreach (AI ennemy in Level.instance.ennemies)
             {
-                if (Vector3.Distance(ennemy.transform.position, transform.position) < Vector3.Distance(target.transform.position, transform.position) && !ennemy.dead)
+                if (!ennemy.dead && (target == null || Vector3.Distance(ennemy.transform.position, transform.position) < Vector3.Distance(target.transform.position, transform.position)))
                 {
                     target = ennemy;
                 }
