@@ -25,9 +25,9 @@ public static class Host
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         float[] point = words.Skip(1).Select(w => float.TryParse(w, NumberStyles.Float, invariant, out float v) ? v : float.NaN).ToArray();
-        if (words.Length == 2 && words[0] == "wait" && float.TryParse(words[1], NumberStyles.Float, invariant, out float seconds))
+        if (words.Length == 2 && words[0] == "wait" && !float.IsNaN(point[0]))
         {
-            for (int frame = 0; frame < Math.Round(seconds / Time.deltaTime); frame++)
+            for (int frame = 0; frame < Math.Round(point[0] / Time.deltaTime); frame++)
             {
                 Engine.Frame();
             }
@@ -35,8 +35,8 @@ public static class Host
         else if (words.Length == 2 && words[0] == "button")
         {
             MethodInfo method = null;
-            MonoBehaviour pressed = Engine.objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<MonoBehaviour>())
-                .FirstOrDefault(b => b != null && (method = b.GetType().GetMethod(words[1], BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly, Type.EmptyTypes)) != null);
+            MonoBehaviour pressed = Engine.Active<MonoBehaviour>()
+                .FirstOrDefault(b => (method = b.GetType().GetMethod(words[1], BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly, Type.EmptyTypes)) != null);
             if (pressed == null)
             {
                 return "no button calls " + words[1] + "\n";

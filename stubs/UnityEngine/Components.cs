@@ -65,7 +65,7 @@ namespace UnityEngine
     // A top-down view: screen point (x, y) lies x along world x and y along world z from the camera.
     public class Camera : Behaviour
     {
-        public static Camera main => Engine.objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null);
+        public static Camera main => Engine.Active<Camera>().FirstOrDefault();
 
         public Ray ScreenPointToRay(Vector3 pos) => new Ray(transform.position + new Vector3(pos.x, 0, pos.y), new Vector3(0, -1, 0));
         public Vector3 WorldToScreenPoint(Vector3 position) => new Vector3(position.x - transform.position.x, position.z - transform.position.z, transform.position.y - position.y);

@@ -94,7 +94,7 @@ namespace UnityEngine
         {
             hit = new RaycastHit();
             float nearest = float.MaxValue;
-            foreach (BoxCollider box in Engine.objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<BoxCollider>()).Where(b => b != null && b.enabled))
+            foreach (BoxCollider box in Engine.Active<BoxCollider>().Where(b => b.enabled))
             {
                 Vector3 low = box.transform.position - box.size * 0.5f;
                 Vector3 high = box.transform.position + box.size * 0.5f;

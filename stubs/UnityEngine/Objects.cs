@@ -42,6 +42,12 @@ namespace UnityEngine
             LoadPendingScene();
         }
 
+        // The components of type T on the scene's active objects, one an object.
+        public static IEnumerable<T> Active<T>()
+        {
+            return objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<T>()).Where(c => c != null);
+        }
+
         static void LoadPendingScene()
         {
             if (sceneToLoad >= 0)
