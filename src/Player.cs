@@ -242,9 +242,8 @@ public class Player : MonoBehaviour
                     UIBehaviour.instance.SetInteractableButton('E', true);
                     // A kill resets the E cooldown so the boost can be recast at once.
                     eCDTimer = -eCooldown;
-                    // Clears only the parameter, not the player's target field, which keeps
-                    // pointing at the dead enemy.
-                    target = null;
+                    // Clears the player's target field, not only the parameter.
+                    this.target = null;
                 }
                 else
                 {
